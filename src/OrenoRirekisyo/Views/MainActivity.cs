@@ -75,6 +75,11 @@ namespace OrenoRirekisyo
             CopyClip();         
 
         }
+        public void CopyClip()
+        {
+            ClipboardManager cm = (ClipboardManager)GetSystemService(ClipboardService);
+            cm.PrimaryClip = ClipData.NewPlainText("履歴書", TotalText);
+        }
         public void SetAbout()
         {
             Toast.MakeText(this, "俺の履歴書 by PrireZa(C)1998/2014/2021", ToastLength.Long).Show();
