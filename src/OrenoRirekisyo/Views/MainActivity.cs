@@ -27,8 +27,6 @@ namespace OrenoRirekisyo
         string MyName;
         bool Hayaumare;
 
-        DateTime cal;
-
         TextView tx1;
         TextView tx2;
         TextView tx3;
@@ -52,8 +50,7 @@ namespace OrenoRirekisyo
 
             FileRead();
 
-            cal = DateTime.Now;
-            NowYear = cal.Year;
+            NowYear = DateTime.Now.Year;
 
 
             Button btn1 = FindViewById<Button>(Resource.Id.Aboutbtn);
