@@ -209,9 +209,9 @@ namespace OrenoRirekisyo
             et2 = FindViewById<EditText>(Resource.Id.BirthEt);
             chkHayau= FindViewById<CheckBox>(Resource.Id.chkArly);
 
-            ISharedPreferences sdref = this.GetSharedPreferences("OreNoRirekisyo", FileCreationMode.Private);
-            MyName = sdref.GetString("Namae", "");
-            BornIn = int.Parse(sdref.GetString("Birth", "1968"));
+            ISharedPreferences prefs = this.GetSharedPreferences("OreNoRirekisyo", FileCreationMode.Private);
+            MyName = prefs.GetString("Namae", "");
+            BornIn = int.Parse(prefs.GetString("Birth", "1968"));
 
 
             et1.Text = MyName;
@@ -219,7 +219,7 @@ namespace OrenoRirekisyo
             et2.Text = BornIn.ToString();
 
 
-            if (sdref.GetInt("Hayaumare", 0) == 1)
+            if (prefs.GetInt("Hayaumare", 0) == 1)
             {
                 chkHayau.Checked = true;
             }
@@ -242,8 +242,8 @@ namespace OrenoRirekisyo
             }
             else
             {
-                ISharedPreferences sdref = this.GetSharedPreferences("OreNoRirekisyo", FileCreationMode.Private);
-                ISharedPreferencesEditor editor = sdref.Edit();
+                ISharedPreferences prefs = this.GetSharedPreferences("OreNoRirekisyo", FileCreationMode.Private);
+                ISharedPreferencesEditor editor = prefs.Edit();
 
                 editor.PutString("Namae", et1.Text);
                 editor.PutString("Birth", et2.Text);
@@ -257,12 +257,12 @@ namespace OrenoRirekisyo
                 }
                 editor.Commit();
 
-                MyName = sdref.GetString("Namae", "");
-                BornIn = int.Parse(sdref.GetString("Birth", "1968"));
+                MyName = prefs.GetString("Namae", "");
+                BornIn = int.Parse(prefs.GetString("Birth", "1968"));
 
                 Hayaumare = false;
 
-                if (sdref.GetInt("Hayaumare", 0) == 1)
+                if (prefs.GetInt("Hayaumare", 0) == 1)
                 {
                     Hayaumare = true;
                 }
